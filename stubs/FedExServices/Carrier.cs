@@ -64,6 +64,12 @@ namespace FedExServices
             return reply;
         }
 
+        private static readonly Dictionary<string, string> postalForms = new Dictionary<string, string>
+        {
+            { "US", @"^\d{5}(-\d{4})?$" },
+            { "CA", @"^[A-Z]\d[A-Z] ?\d[A-Z]\d$" }
+        };
+
         private static Validation.AddressValidationResult Validate(Validation.Address given)
         {
             Func<string, string> clean = text => (text ?? "").Trim().ToUpperInvariant();
@@ -83,7 +89,6 @@ namespace FedExServices
             {
                 // Not a country the framework knows: the name stays empty.
             }
-            var postalForms = new Dictionary<string, string> { { "US", @"^\d{5}(-\d{4})?$" }, { "CA", @"^[A-Z]\d[A-Z] ?\d[A-Z]\d$" } };
             bool postalCodeFits = postalForms.ContainsKey(address.CountryCode)
                 ? Regex.IsMatch(address.PostalCode, postalForms[address.CountryCode])
                 : address.PostalCode.Length > 0;
