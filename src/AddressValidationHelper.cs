@@ -14,11 +14,10 @@ namespace DortaTia
         private AddressValidationRequest request;
 
         /// <summary>
-        /// These fields are static, so every instance shares them; constructing a second helper
-        /// replaces the address and account for the first one too.
+        /// Each instance keeps its own address and account.
         /// </summary>
-        private static AccountDetails account;
-        private static AddressToValidate Address;
+        private AccountDetails account;
+        private AddressToValidate Address;
 
         /// <summary>
         /// create the validation helper to be able to validate the given address
@@ -48,8 +47,7 @@ namespace DortaTia
         /// <returns></returns>
         public AddressValidationResponse ValidateAddress()
         {
-            // The request is built from the shared static address at call time, so it reflects
-            // whichever helper was constructed last.
+            // The request is built from this helper's address and account at call time.
             request = CreateAddressValidationRequest();
 
             //Initialize the service
@@ -146,7 +144,7 @@ namespace DortaTia
         /// A helper function to wrap the authentication details in the correct wrapper needed by FedEx
         /// </summary>
         /// <returns></returns>
-        private static WebAuthenticationDetail SetWebAuthenticationDetail()
+        private WebAuthenticationDetail SetWebAuthenticationDetail()
         {
             WebAuthenticationDetail detail = new WebAuthenticationDetail();
             detail.UserCredential = new WebAuthenticationCredential();
@@ -159,7 +157,7 @@ namespace DortaTia
         /// create the request to give to fedex to give the details of the request.
         /// </summary>
         /// <returns></returns>
-        private static AddressValidationRequest CreateAddressValidationRequest()
+        private AddressValidationRequest CreateAddressValidationRequest()
         {
             AddressValidationRequest request = new AddressValidationRequest();
 
@@ -184,7 +182,7 @@ namespace DortaTia
         /// Use the given address and add it to the request.
         /// </summary>
         /// <param name="request"></param>
-        private static void SetAddress(AddressValidationRequest request)
+        private void SetAddress(AddressValidationRequest request)
         {
             // Exactly one address is sent per request, which matches the single result rated
             // above.

@@ -46,8 +46,9 @@ namespace DortaTia
              }
             catch (SoapException e)
             {               
-                // A SOAP fault carries the service's error text in Detail rather than in Message.
-                Console.WriteLine(e.Detail.InnerText);
+                // A SOAP fault carries the service's error text in Detail rather than in Message;
+                // a fault with no detail element falls back to the message.
+                Console.WriteLine(e.Detail?.InnerText ?? e.Message);
             }
             catch (Exception e)
             {               
@@ -78,8 +79,14 @@ namespace DortaTia
             // overwrites any file of the same name.
             string docPath = "e:\\shipclerk\\" + manifestFileName + ".txt";
             System.IO.FileStream streamcsv = new System.IO.FileStream(docPath, System.IO.FileMode.Create);
-            streamcsv.Write(manifestFile, 0, manifestFile.Length);
-            streamcsv.Close();
+            try
+            {
+                streamcsv.Write(manifestFile, 0, manifestFile.Length);
+            }
+            finally
+            {
+                streamcsv.Close();
+            }
             // The manifest is opened only after the stream is closed, so the whole file is on disk
             // first.
             DisplayManifest(docPath);

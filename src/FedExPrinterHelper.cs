@@ -132,8 +132,8 @@ namespace DortaTia
         /// <returns></returns>
         public static bool SendFileToPrinter(string szPrinterName, string szFileName)
         {
-            // Open the file.
-            FileStream fs = new FileStream(szFileName, FileMode.Open);
+            // Open the file for reading only.
+            FileStream fs = new FileStream(szFileName, FileMode.Open, FileAccess.Read);
             // Create a BinaryReader on the file.
             BinaryReader br = new BinaryReader(fs);
 
@@ -163,16 +163,16 @@ namespace DortaTia
         /// <returns></returns>
         public static bool SendSZpltringToPrinter(string szPrinterName, string szString)
         {
-            // Always returns true, whatever the spooler reports.
+            // Returns what the spooler reports for the write.
             IntPtr pBytes;
             // How many characters are in the string?
             Int32 dwCount = szString.Length;
             // Assume that the printer is expecting ANSI text.
             pBytes = Marshal.StringToCoTaskMemAnsi(szString);
             // Send the converted ANSI string to the printer.
-            SendBytesToPrinter(szPrinterName, pBytes, dwCount, "FedEx Label");
+            bool success = SendBytesToPrinter(szPrinterName, pBytes, dwCount, "FedEx Label");
             Marshal.FreeCoTaskMem(pBytes);
-            return true;
+            return success;
         }
         #endregion
     }

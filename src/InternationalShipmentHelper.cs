@@ -171,10 +171,10 @@ namespace DortaTia
                 {
                     result.Documents = GetAllDocuments(reply);
                     // A shipment counts as ETD when the destination is in the static list or when
-                    // the first package's handling text mentions ETD. This expects the reply to
-                    // hold at least one completed package with operational detail.
+                    // the first package's handling text, if any, mentions ETD. This expects the
+                    // reply to hold at least one completed package with operational detail.
                     if (EtdEnabledInboundCountries.ContainsKey(shipmentData.CountryCode) 
-                        || reply.CompletedShipmentDetail.CompletedPackageDetails[0].OperationalDetail.AstraHandlingText.Contains("ETD"))
+                        || reply.CompletedShipmentDetail.CompletedPackageDetails[0].OperationalDetail.AstraHandlingText?.Contains("ETD") == true)
                     {
                         result.UsedEtd = true;
                     }
@@ -240,8 +240,6 @@ namespace DortaTia
                         db.Shipments.Add(dbShipment);
 
                         db.SaveChanges();
-                        // The context is disposed only after SaveChanges succeeds.
-                        db.Dispose();
                     }
                     else
                     {
@@ -260,6 +258,11 @@ namespace DortaTia
                 WriteLog(1, "GetShipmentWithAllCustomsDocuments", "Exception", ex, request);
                 // The exception is logged with the request and then rethrown unchanged.
                 throw;
+            }
+            finally
+            {
+                // The context is released whether or not the shipment was saved.
+                db.Dispose();
             }
             
         }
@@ -1008,7 +1011,7 @@ namespace DortaTia
                 "Belgium"
             },
             {
-                "MB",
+                "BM",
                 "Bermuda"
             },
             {
@@ -1192,7 +1195,7 @@ namespace DortaTia
                 "San Marino"
             },
             {
-                "SH",
+                "SG",
                 "Singapore"
             },
             {

@@ -26,6 +26,16 @@ namespace DortaTia.Tests
         }
 
         [Fact]
+        public void EachHelperValidatesItsOwnAddress()
+        {
+            var first = new AddressValidationHelper(new AddressToValidate { Street1 = "500 Main St", City = "Boise", State = "ID", PostalCode = "83702", CountryCode = "US" });
+            var second = new AddressValidationHelper(new AddressToValidate { Street1 = "1 Elm St", City = "Denver", State = "CO", PostalCode = "80202", CountryCode = "US" }, false);
+
+            Assert.Equal("BOISE", first.ValidateAddress().StandardizedValidAddress.City);
+            Assert.Equal("DENVER", second.ValidateAddress().StandardizedValidAddress.City);
+        }
+
+        [Fact]
         public void RatesAnUnmatchedAddressOneAndARefusedOneZero()
         {
             AddressValidationResponse raw = Validate("500 Main St", null, null, null, "US");

@@ -44,7 +44,10 @@ namespace DortaTia.Tests
 
             string file = Path.Combine(spool, "label.zpl");
             File.WriteAllText(file, "^XA^FDfile^FS^XZ");
-            Assert.True(FedExPrinterHelper.SendFileToPrinter("Zebra", file));
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.True(FedExPrinterHelper.SendFileToPrinter("Zebra", file));
+            }
             Assert.Equal("^XA^FDfile^FS^XZ", TakeSpooled());
 
             Assert.True(FedExPrinterHelper.SendSZpltringToPrinter("Zebra", "^XA^FDtext^FS^XZ"));
@@ -59,6 +62,7 @@ namespace DortaTia.Tests
 
             Assert.False(FedExPrinterHelper.SendBytesToPrinter("Missing", new byte[] { 1, 2 }, 2, "Label"));
             Assert.False(FedExPrinterHelper.SendFileToPrinter("Missing", file));
+            Assert.False(FedExPrinterHelper.SendSZpltringToPrinter("Missing", "^XA^XZ"));
             Assert.Empty(Directory.GetFiles(Path.Combine(spool, "Zebra")));
         }
     }

@@ -105,6 +105,22 @@ namespace DortaTia.Tests
         }
 
         [Fact]
+        public void ShipsToACountryWithoutElectronicTradeDocuments()
+        {
+            InternationalShipmentRequest request = CanadianRequest();
+            request.CountryCode = "BR";
+            request.Country = "Brazil";
+            request.StateProvince = "SP";
+            request.PostalCode = "01310-100";
+
+            InternationalShipmentCreationResult result = new InternationalShipmentHelper(request).GetShipmentWithAllCustomsDocuments();
+
+            Assert.Equal(ShipServiceReference.NotificationSeverityType.SUCCESS, result.HighestSeverity);
+            Assert.False(result.UsedEtd);
+            Assert.Matches("^[0-9]{12}$", result.TrackingNumber);
+        }
+
+        [Fact]
         public void ReturnsTheCarriersRefusalWithNoDocuments()
         {
             InternationalShipmentRequest request = CanadianRequest();
