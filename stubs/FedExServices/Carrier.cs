@@ -220,7 +220,7 @@ namespace FedExServices
                                 }
                             }
                         },
-                        OperationalDetail = new Ship.PackageOperationalDetail { AstraHandlingText = ground || etd ? (ground ? "GROUND" : "INTL GROUND") + (etd ? " ETD" : "") : null },
+                        OperationalDetail = new Ship.PackageOperationalDetail { AstraHandlingText = ground ? "GROUND" + (etd ? " ETD" : "") : etd ? "INTL GROUND ETD" : null },
                         Label = Document(Label(shipment, trackingNumber, package.Weight.Value))
                     }
                 },
