@@ -104,8 +104,7 @@ namespace DortaTia
                 // Example: Data[3]=44 and Data[4]=1 give 44 + 256 = 300, which is 3.00.
                 decimal addition = report.Data[4] * 256;
                 decimal currentWeight = report.Data[3] + addition;
-                decimal percentOfPound = currentWeight / 100;
-                return percentOfPound;
+                return currentWeight / 100;
             }
             // Returns 0 when opening does not leave the device open, so 0 can mean either an empty
             // scale or no reading.
