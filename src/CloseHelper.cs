@@ -93,12 +93,12 @@ namespace DortaTia
         }
       
 
-        static void DisplayManifest(string LabelFileName)
+        static void DisplayManifest(string manifestPath)
         {
             
             // With UseShellExecute and the "open" verb, the path goes to whatever program the
             // shell associates with .txt files.
-            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(LabelFileName.ToString());
+            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(manifestPath);
             start.UseShellExecute = true;
             start.Verb = "open";
             System.Diagnostics.Process.Start(start);
