@@ -141,8 +141,7 @@ namespace DortaTia
         
         public InternationalShipmentCreationResult GetShipmentWithAllCustomsDocuments()
         {
-            FedexModel db = null;
-            db = new FedexModel();
+            FedexModel db = new FedexModel();
 
             var result = new InternationalShipmentCreationResult();
             // The request is built outside the try, so a failure while building it is not written
